@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CostumeItem : MonoBehaviour {
+
+	public string mCostumeID; // The costume's uid.
+}

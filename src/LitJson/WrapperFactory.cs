@@ -1,0 +1,7 @@
+namespace LitJson
+{
+    /// <summary>
+    /// Parameterless factory; each call returns an IJsonWrapper.
+    /// </summary>
+    public delegate IJsonWrapper WrapperFactory();
+}

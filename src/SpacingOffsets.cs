@@ -1,0 +1,32 @@
+using UnityEngine;
+	
+	public class SpacingOffsets : MonoBehaviour {
+	
+		[SerializeField]
+		private int[]	mLanguageOffsets;
+	
+		// Use this for initialization
+		void Start()
+		{
+			UIWidget lIWidget = GetComponent<UIWidget>();
+			
+			// Test label
+			UILabel lLabel = lIWidget as UILabel;
+			
+			string lVal = string.Empty;
+			
+			if (lLabel != null)
+			{
+				int lOffsetIndex = (int)LocalizationManager.GetInstance().mCurrentLanguage;
+				if (lOffsetIndex < mLanguageOffsets.Length)
+				{
+					lLabel.spacingX = mLanguageOffsets[lOffsetIndex];
+				}
+				else
+				{
+					lLabel.spacingX = 0;
+				}
+			}
+		}
+	
+	}
