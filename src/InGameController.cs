@@ -540,7 +540,7 @@ public class InGameController : MonoBehaviour {
 
         if(!PlayerPrefs.HasKey("Difficulty"))
         {
-            PlayerPrefs.SetInt("Difficulty", (int) DifficultyOps.Medium);
+            PlayerPrefs.SetInt("Difficulty", (int) Difficulty.Medium);
             PlayerPrefs.Save();
         }
 
@@ -681,11 +681,11 @@ public class InGameController : MonoBehaviour {
 
         // Multiply score
         float pointsMultiplier = 1.0f;
-        if(score.difficulty == (int)DifficultyOps.Easy)
+        if(score.difficulty == (int)Difficulty.Easy)
         {
             pointsMultiplier = 0.75f;
         }
-        else if(score.difficulty == (int)DifficultyOps.Hard)
+        else if(score.difficulty == (int)Difficulty.Hard)
         {
             pointsMultiplier = 1.25f;
         }
@@ -1027,12 +1027,12 @@ public class InGameController : MonoBehaviour {
             float kSpeedModifierTime = 1000.0f;
             float kSpeedMultiplier = 0.6f;
 
-            if(score.difficulty == (int)DifficultyOps.Easy)
+            if(score.difficulty == (int)Difficulty.Easy)
             {
                 kSpeedModifierTime *= 0.75f;
                 kSpeedMultiplier = 0.4f;
             }
-            else if(score.difficulty == (int)DifficultyOps.Hard)
+            else if(score.difficulty == (int)Difficulty.Hard)
             {
                 kSpeedModifierTime *= 1.15f;
                 kSpeedMultiplier = 0.8f;

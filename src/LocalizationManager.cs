@@ -1,13 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public enum LocalizationRegion
-{
-	English = 0,
-	Japanese,
-	Polish,
-}
-
 public class LocalizationManager : MonoBehaviour {
 	static LocalizationManager instance = null;
 	public LocalizationRegion mCurrentLanguage;
