@@ -976,7 +976,7 @@ public class InGameController : MonoBehaviour {
                 fDrainSpeedIncrease /= 2.0f;
             }
 
-            mChainGaugeTime -= (Time.deltaTime/kChainDrainSpan);
+            mChainGaugeTime -= fDrainSpeedIncrease;
             float sliderValue = mChainGaugeTime / InGameController.kMaxChainGaugeTime;
 
             if(sliderValue < 0.0f)
