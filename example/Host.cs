@@ -29,6 +29,19 @@ public class Host
 		{
 			return true;
 		}
+		try
+		{
+			return Execute(inLine, words);
+		}
+		catch (Exception e) when (e is NullReferenceException || e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+		{
+			Console.WriteLine("  cannot: " + e.Message);
+			return true;
+		}
+	}
+
+	bool Execute(string inLine, string[] words)
+	{
 		switch (words[0])
 		{
 			case "wait":

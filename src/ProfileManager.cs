@@ -209,12 +209,12 @@ public class Profile {
 		}
 
 		// We didn't find our spot on the high scores.
-		// Check to see if we had 0 high scores.
-		if (mHighScores.Count <= 0)
+		// Check to see if there is room left at the end.
+		if (mHighScores.Count < 10)
 		{
 			mHighScores.Add(inNewScore);
 			ProfileManager.GetInstance().SaveProfile();
-			return true;
+			return mHighScores.Count == 1;
 		}
 		return false;
 	}
