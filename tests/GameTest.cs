@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -23,10 +24,13 @@ public abstract class GameTest : IDisposable
 		mHost.Start();
 	}
 
+	// The program ends in its own folder, and no script may have thrown.
 	public void Dispose()
 	{
+		int errors = Engine.errors;
+		Engine.Reset();
 		Console.SetOut(kConsole);
-		Assert.True(Engine.errors == 0, mOutput.ToString());
+		Assert.True(errors == 0, mOutput.ToString());
 	}
 
 	// Runs the commands and returns what they printed.
@@ -67,9 +71,51 @@ public abstract class GameTest : IDisposable
 		return Run("send TitleScreenRoot SkipAnimation", "send TitleScreenRoot PressedStart", "wait 1.5");
 	}
 
-	// From the title into a started game, the first-time tutorial closed.
-	protected string StartGame()
+	// From the title into a started game, the first-time tutorial closed; a quiet game makes no
+	// spawners of its own, so a test places what it slashes.
+	protected string StartGame(bool inbQuiet = false)
 	{
-		return OpenConfiguration() + Run("send ConfigurationRoot PressedNext", "send ConfigurationRoot PressedNext", "wait 2.2", "send InGameRoot/Tutorial Close");
+		string said = OpenConfiguration() + Run("send ConfigurationRoot PressedNext", "send ConfigurationRoot PressedNext", "wait 2.2");
+		if (inbQuiet)
+		{
+			game.mCreateEnemyDelay = 1000f;
+		}
+		return said + Run("send InGameRoot/Tutorial Close");
+	}
+
+	protected static InGameController game
+	{
+		get { return InGameController.GetInstance(); }
+	}
+
+	// A monster of the kind, standing still at the point, as a spawner brings it.
+	protected static Enemy Place(string inMonster, float inX, float inY)
+	{
+		Spawner spawner = new Spawner();
+		spawner.monsterID = inMonster;
+		spawner.speed = 0f;
+		spawner.startingPosition = new Vector3(inX, inY, 0f);
+		game.SpawnEnemy(spawner);
+		Enemy[] enemies = UnityEngine.Object.FindObjectsOfType<Enemy>();
+		return enemies[enemies.Length - 1];
+	}
+
+	static string Touch(string inPhase, Vector3 inAt)
+	{
+		return string.Format(CultureInfo.InvariantCulture, "touch {0} {1} {2}", inPhase, inAt.x, inAt.y);
+	}
+
+	// A finger drags the hero from where it stands to the point.
+	protected string Drag(string inHero, float inX, float inY)
+	{
+		Vector3 from = Host.Find(inHero).transform.position;
+		Vector3 to = new Vector3(inX, inY, 0f);
+		return Run(Touch("began", from), Touch("moved", (from + to) / 2f), Touch("ended", to));
+	}
+
+	// Both heroes dash to their points and return.
+	protected string Dash(float inWanX, float inWanY, float inNyanX, float inNyanY)
+	{
+		return Drag("Wan", inWanX, inWanY) + Drag("Nyan", inNyanX, inNyanY) + Run("wait 1");
 	}
 }

@@ -111,11 +111,11 @@ public class TitleScreenTests : GameTest
 		Run("send TitleScreenRoot SkipAnimation", "send TitleScreenRoot OpenCollection", "wait 0.1");
 		string grid = "TitleScreenRoot/Collection/MovementFrame/CollectionGrid/";
 		Assert.Equal(2 + EnemyManager.GetInstance().NumEnemyArchetypes(), Host.Find(grid + "0").transform.parent.childCount);
-		Assert.Equal("MON_ONI", Get<UISprite>(grid + "5").spriteName);
+		Assert.Equal("MON_ONI", Get<UISprite>(grid + "6").spriteName);
 
 		Assert.Contains("not tappable", Run("send TitleScreenRoot/Collection OnSelectItem " + grid + "2"));
 		Assert.False(Host.Find("TitleScreenRoot/Collection/Detail").activeSelf);
-		Run("send TitleScreenRoot/Collection OnSelectItem " + grid + "5");
+		Run("send TitleScreenRoot/Collection OnSelectItem " + grid + "6");
 		Assert.Equal("Oni", Text("TitleScreenRoot/Collection/Detail/Name"));
 		Assert.Equal("A big horned ogre.", Text("TitleScreenRoot/Collection/Detail/Description"));
 		Run("send TitleScreenRoot/Collection OnSelectItem " + grid + "0");
