@@ -88,12 +88,12 @@ public abstract class GameTest : IDisposable
 		get { return InGameController.GetInstance(); }
 	}
 
-	// A monster of the kind, standing still at the point, as a spawner brings it.
-	protected static Enemy Place(string inMonster, float inX, float inY)
+	// A monster of the kind at the point, as a spawner brings it; it stands still unless given a speed.
+	protected static Enemy Place(string inMonster, float inX, float inY, float inSpeed = 0f)
 	{
 		Spawner spawner = new Spawner();
 		spawner.monsterID = inMonster;
-		spawner.speed = 0f;
+		spawner.speed = inSpeed;
 		spawner.startingPosition = new Vector3(inX, inY, 0f);
 		game.SpawnEnemy(spawner);
 		Enemy[] enemies = UnityEngine.Object.FindObjectsOfType<Enemy>();
