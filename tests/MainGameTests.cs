@@ -155,6 +155,28 @@ public class MainGameTests : GameTest
 	}
 
 	[Fact]
+	public void EachItemTakesItsPathAndLargeLineSlashesWider()
+	{
+		StartGame(true);
+		AttackType[] types = { AttackType.ZigZag, AttackType.StarSlash, AttackType.TetraSlash, AttackType.UpperSlash, AttackType.BoxSlash, AttackType.LargeLine };
+		int[] corners = { 5, 5, 4, 3, 5, 2 };
+		game.wan.nextPosition = new Vector3(2f, 5f, 0f);
+		for (int i = 0; i < types.Length; i++)
+		{
+			game.wan.attackType = types[i];
+			Vector3[] path = game.wan.GetCurrentPath();
+			Assert.Equal(corners[i], path.Length);
+			Assert.All(path, point => Assert.InRange(point.y, -4f, 5.5f));
+		}
+		game.AddItem(AttackType.LargeLine);
+		Run("send InGameRoot/Inventory/2 OnSelectItem");
+		Drag("Wan", 2f, 1.5f);
+		Drag("Nyan", 2f, -1.5f);
+		Assert.Equal(1.2f, Get<BoxCollider2D>("Wan/AttackCollider").size.x, 3);
+		Assert.Equal(0.6f, Get<BoxCollider2D>("Nyan/AttackCollider").size.x, 3);
+	}
+
+	[Fact]
 	public void HeartsStopAtEightAndItemsAtFiveOfAKind()
 	{
 		StartGame(true);
@@ -182,6 +204,7 @@ public class MainGameTests : GameTest
 		Assert.Equal(1, game.score.numDays);
 		Assert.Equal(1, profile.highestDaysSurvived);
 		Assert.True(time.mbTimeDecreasing);
+		Assert.False(game.spawnElite);
 		float sunX = Host.Find("SunMoon/Sun").transform.localPosition.x;
 		Run("wait 1");
 		Assert.True(Host.Find("SunMoon/Sun").transform.localPosition.x < sunX);
@@ -196,6 +219,12 @@ public class MainGameTests : GameTest
 		Transform background = Host.Find("Scenery/Background").transform;
 		Assert.StartsWith(look, background.GetChild(3).GetComponent<SpriteRenderer>().sprite.name);
 		Assert.NotNull(Host.Find("Scenery/Background/RandomPropLayer/TransitionSprite(Clone)"));
+
+		game.spawnElite = false;
+		time.mTimeModifier = 0.99f;
+		Run("wait 0.2");
+		Assert.Equal(2, game.score.numDays);
+		Assert.True(game.spawnElite);
 	}
 
 	[Fact]

@@ -68,11 +68,6 @@ namespace UnityEngine
 		{
 			get { return deltaTime; }
 		}
-
-		public static float time
-		{
-			get { return (float)Engine.mTime; }
-		}
 	}
 
 	public class TextAsset : Object

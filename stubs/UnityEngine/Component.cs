@@ -50,11 +50,6 @@ namespace UnityEngine
 		{
 			return mGameObject.GetComponents<T>();
 		}
-
-		public void SendMessage(string inMethodName, object inValue = null)
-		{
-			mGameObject.SendMessage(inMethodName, inValue);
-		}
 	}
 
 	public class Behaviour : Component

@@ -21,10 +21,6 @@ namespace UnityEngine
 			Engine.Register(this);
 		}
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public Transform transform
 		{
 			get { return mTransform; }

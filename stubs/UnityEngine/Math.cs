@@ -86,12 +86,9 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 inA, Vector3 inB) { return new Vector3(inA.x - inB.x, inA.y - inB.y, inA.z - inB.z); }
 		public static Vector3 operator *(Vector3 inA, float inScale) { return new Vector3(inA.x * inScale, inA.y * inScale, inA.z * inScale); }
 		public static Vector3 operator /(Vector3 inA, float inScale) { return new Vector3(inA.x / inScale, inA.y / inScale, inA.z / inScale); }
-		public static bool operator ==(Vector3 inA, Vector3 inB) { return (inA - inB).magnitude < 1e-5f; }
-		public static bool operator !=(Vector3 inA, Vector3 inB) { return !(inA == inB); }
-
 		public override bool Equals(object inOther)
 		{
-			return inOther is Vector3 && this == (Vector3)inOther;
+			return inOther is Vector3 && (this - (Vector3)inOther).magnitude < 1e-5f;
 		}
 
 		public override int GetHashCode()
