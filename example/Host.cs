@@ -40,27 +40,27 @@ public class Host
 		}
 	}
 
-	bool Execute(string inLine, string[] words)
+	bool Execute(string inLine, string[] inWords)
 	{
-		switch (words[0])
+		switch (inWords[0])
 		{
 			case "wait":
-				for (int i = (int)Math.Round(Number(words[1]) * 60f); i > 0 && !Engine.quit; i--)
+				for (int i = (int)Math.Round(Number(inWords[1]) * 60f); i > 0 && !Engine.quit; i--)
 				{
 					Engine.Frame();
 				}
 				break;
 			case "send":
-				Send(Find(words[1]), words[2], words.Length > 3 ? Find(words[3]) : null, words.Length > 3);
+				Send(Find(inWords[1]), inWords[2], inWords.Length > 3 ? Find(inWords[3]) : null, inWords.Length > 3);
 				break;
 			case "touch":
-				Vector3 screen = Camera.main.WorldToScreenPoint(new Vector3(Number(words[2]), Number(words[3]), 0f));
-				Input.touches = new Touch[] { new Touch { phase = Enum.Parse<TouchPhase>(words[1], true), position = screen } };
+				Vector3 screen = Camera.main.WorldToScreenPoint(new Vector3(Number(inWords[2]), Number(inWords[3]), 0f));
+				Input.touches = new Touch[] { new Touch { phase = Enum.Parse<TouchPhase>(inWords[1], true), position = screen } };
 				Engine.Frame();
 				Input.touches = new Touch[0];
 				break;
 			case "key":
-				Input.keyDown = words[1];
+				Input.keyDown = inWords[1];
 				Engine.Frame();
 				Input.keyDown = null;
 				break;
@@ -74,15 +74,15 @@ public class Host
 				GUI.click = null;
 				break;
 			case "slide":
-				UISlider slider = Find(words[1]).GetComponent<UISlider>();
-				slider.value = Number(words[2]);
+				UISlider slider = Find(inWords[1]).GetComponent<UISlider>();
+				slider.value = Number(inWords[2]);
 				if (slider.onDragFinished != null)
 				{
 					slider.onDragFinished();
 				}
 				break;
 			case "show":
-				foreach (GameObject go in words.Length > 1 ? new GameObject[] { Find(inLine.Substring(inLine.IndexOf("show") + 5)) } : Engine.roots)
+				foreach (GameObject go in inWords.Length > 1 ? new GameObject[] { Find(inLine.Substring(inLine.IndexOf("show") + 5)) } : Engine.roots)
 				{
 					Show(go, "  ");
 				}
@@ -94,7 +94,7 @@ public class Host
 				}
 				break;
 			case "seed":
-				UnityEngine.Random.seed = int.Parse(words[1]);
+				UnityEngine.Random.seed = int.Parse(inWords[1]);
 				break;
 			case "quit":
 				return false;

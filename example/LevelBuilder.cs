@@ -60,7 +60,7 @@ public static class LevelBuilder
 		return Label("Value", Label(inName, inParent, inKey, -150f, inY).gameObject, null, 300f, 0f);
 	}
 
-	public static UISprite Sprite2(string inName, GameObject inParent, float inX = 0f, float inY = 0f, bool inbActive = true)
+	public static UISprite SpriteWidget(string inName, GameObject inParent, float inX = 0f, float inY = 0f, bool inbActive = true)
 	{
 		return Add<UISprite>(Node(inName, inParent, inX, inY, inbActive), "spriteName", inName);
 	}

@@ -81,13 +81,13 @@ public static class Levels
 		Label("Title", collectionFrame, "LOC_COLLECTION", 0f, 400f);
 		GameObject grid = Node("CollectionGrid", collectionFrame);
 		Add<UIGrid>(grid, "maxPerLine", 4, "cellWidth", 150f, "cellHeight", 150f);
-		GameObject item = Sprite2("CollectionItem", collection, 0f, 0f, false).gameObject;
+		GameObject item = SpriteWidget("CollectionItem", collection, 0f, 0f, false).gameObject;
 		Add<TweenColor>(item, "from", Color.black).enabled = false;
 		Add<BoxCollider>(item);
 		Add<CollectionItem>(item);
 		foreach (string side in new string[] { "Left", "Right" })
 		{
-			GameObject window = Sprite2("WindowSprite" + side, item).gameObject;
+			GameObject window = SpriteWidget("WindowSprite" + side, item).gameObject;
 			Add<TweenPosition>(window, "to", new Vector3(side == "Left" ? -60f : 60f, 0f, 0f)).enabled = false;
 			Add<TweenFill>(window, "to", 0f).enabled = false;
 		}
@@ -109,7 +109,7 @@ public static class Levels
 
 		GameObject credits = Node("Credits", root, 0f, 0f, false);
 		UI2DSprite creditsBackground = Add<UI2DSprite>(Node("Background", credits));
-		UISprite creditsFrame = Sprite2("MovementFrame", credits);
+		UISprite creditsFrame = SpriteWidget("MovementFrame", credits);
 		AnimatedMenuController creditsMenu = Add<AnimatedMenuController>(credits, "mBackground", creditsBackground, "mMovementFrame", creditsFrame);
 		Tweens<TweenAlpha>(creditsBackground.gameObject, 1f, 0f, creditsMenu, null, null);
 		Tweens<TweenPosition>(creditsFrame.gameObject, Vector3.zero, kOffScreen, creditsMenu, "FinishOpenAnimation", "FinishCloseAnimation");
@@ -139,7 +139,7 @@ public static class Levels
 
 		GameObject skip = Node("SkipWindow", root);
 		Label("Label", skip, "LOC_SKIP");
-		UISprite logo = Sprite2("Logo", root, 0f, 300f);
+		UISprite logo = SpriteWidget("Logo", root, 0f, 300f);
 		Add<TweenPosition>(logo.gameObject, "from", new Vector3(0f, 700f, 0f), "to", new Vector3(0f, 300f, 0f), "duration", 1.8f);
 		SpriteRenderer whiteBG = WorldSprite("WhiteBG", root, 0f, 0f, 10f, 16f);
 		whiteBG.color = new Color(1f, 1f, 1f, 0f);
@@ -154,13 +154,13 @@ public static class Levels
 		for (int i = 0; i < 2; i++)
 		{
 			string hero = i == 0 ? "wan" : "nyan";
-			idles[i] = Add<UISpriteAnimation>(Sprite2(hero + "Idle", home, i * 200f - 100f).gameObject, "namePrefix", "evveryday_" + hero, "frameCount", 6, "framesPerSecond", 8f, "loop", false);
-			cups[i] = Sprite2(hero + "Cup", home, i * 200f - 60f).gameObject;
+			idles[i] = Add<UISpriteAnimation>(SpriteWidget(hero + "Idle", home, i * 200f - 100f).gameObject, "namePrefix", "evveryday_" + hero, "frameCount", 6, "framesPerSecond", 8f, "loop", false);
+			cups[i] = SpriteWidget(hero + "Cup", home, i * 200f - 60f).gameObject;
 		}
 		Add<HomeSceneController>(home, "mLeftCharacter", idles[0], "mRightCharacter", idles[1], "mLeftCup", cups[0], "mRightCup", cups[1]);
 
 		GameObject petals = Node("Petals", root);
-		Add<FlowerGenerator>(petals, "mPetalPrefab", Sprite2("Petal", root, 0f, 0f, false).gameObject);
+		Add<FlowerGenerator>(petals, "mPetalPrefab", SpriteWidget("Petal", root, 0f, 0f, false).gameObject);
 		Add<TweenPosition>(petals, "to", new Vector3(0f, -1600f, 0f), "duration", 16f, "style", UITweener.Style.Loop);
 
 		Set(title, "mOptionsGroup", options);
@@ -172,8 +172,8 @@ public static class Levels
 		Set(title, "mCreditsGroup", credits);
 		Set(title, "mSkipAnimationWindow", skip);
 		Set(title, "mTweenObjects", new GameObject[] { whiteBG.gameObject, logo.gameObject });
-		Set(title, "mScrollSprite", Sprite2("Scroll", root, 0f, 100f));
-		Set(title, "mScrollAnimations", Sprite2("ScrollAnimation", root, 0f, 100f, false).gameObject);
+		Set(title, "mScrollSprite", SpriteWidget("Scroll", root, 0f, 100f));
+		Set(title, "mScrollAnimations", SpriteWidget("ScrollAnimation", root, 0f, 100f, false).gameObject);
 		GameObject rope = WorldSprite("Rope", root, 0f, 4f, 0.3f, 6f, false).gameObject;
 		Add<BoxCollider2D>(rope, "size", new Vector2(0.3f, 6f));
 		Set(title, "mRopeSprite", rope);
@@ -199,7 +199,7 @@ public static class Levels
 		GameObject[] buttons = new GameObject[levels.Length];
 		for (int i = 0; i < levels.Length; i++)
 		{
-			buttons[i] = Sprite2(levels[i], difficulty, (i - 1) * 200f).gameObject;
+			buttons[i] = SpriteWidget(levels[i], difficulty, (i - 1) * 200f).gameObject;
 			Add<BoxCollider>(buttons[i]);
 			Label("Label", buttons[i], "LOC_" + levels[i].ToUpper());
 		}
@@ -226,15 +226,15 @@ public static class Levels
 		GameObject scroll = Node("Scroll", detail);
 		Add<TweenPosition>(scroll, "from", kOffScreen).enabled = false;
 		GameObject grid = Node("CostumeGrid", scroll);
-		GameObject item = Sprite2("CostumeItem", detail, 0f, 0f, false).gameObject;
+		GameObject item = SpriteWidget("CostumeItem", detail, 0f, 0f, false).gameObject;
 		Add<BoxCollider>(item);
 		Add<CostumeItem>(item);
 		Add<UI2DSprite>(Node("Picture", item));
 		Add<CostumeDetailController>(detail, "mCostumePreview", Add<UI2DSprite>(Node("Preview", detail, 0f, 300f)),
 			"mWanSprite", Blank("WAN_COS_NORM"), "mNyanSprite", Blank("NYAN_COS_NORM"), "mCostumeItemPrefab", item,
-			"mSelector", Sprite2("Selector", detail).gameObject, "mCostumeGrid", Add<UIGrid>(grid, "maxPerLine", 4, "cellWidth", 150f, "cellHeight", 150f),
+			"mSelector", SpriteWidget("Selector", detail).gameObject, "mCostumeGrid", Add<UIGrid>(grid, "maxPerLine", 4, "cellWidth", 150f, "cellHeight", 150f),
 			"mSpriteHolder", holder, "mCostumeName", Label("Name", detail, null, 0f, -250f), "mCostumeDescription", Label("Description", detail, null, 0f, -300f),
-			"mCostumeEffect", Label("Effect", detail, null, 0f, -350f), "mOKSprite", Sprite2("OK", detail, 0f, -450f));
+			"mCostumeEffect", Label("Effect", detail, null, 0f, -350f), "mOKSprite", SpriteWidget("OK", detail, 0f, -450f));
 		Label("Label", detail.transform.Find("OK").gameObject, "LOC_OK");
 
 		GameObject stats = Node("Stats", root, 0f, 0f, false);
@@ -258,7 +258,7 @@ public static class Levels
 		Label("WorldMapButton", root, "LOC_WORLDMAP", 200f, 500f);
 
 		Set(configuration, "mDifficultyButtons", buttons);
-		Set(configuration, "mSelectionSprite", Sprite2("Selection", difficulty, 0f, -100f).gameObject);
+		Set(configuration, "mSelectionSprite", SpriteWidget("Selection", difficulty, 0f, -100f).gameObject);
 		Set(configuration, "mTopLabel", Label("Top", root, "LOC_DIFFICULTY", 0f, 500f));
 		Set(configuration, "mNextLabel", Label("Next", root, "LOC_NEXT", 200f, -500f));
 		Set(configuration, "mDifficultyGroup", difficulty);
@@ -288,18 +288,18 @@ public static class Levels
 		GameObject areas = Node("Map", root);
 		for (int i = 0; i < 45; i++)
 		{
-			Sprite2("Area" + i, areas, (i % 9) * 60f - 240f, 300f - (i / 9) * 100f);
+			SpriteWidget("Area" + i, areas, (i % 9) * 60f - 240f, 300f - (i / 9) * 100f);
 		}
-		GameObject clouds = Sprite2("PurpleClouds", root).gameObject;
+		GameObject clouds = SpriteWidget("PurpleClouds", root).gameObject;
 		Tweens<TweenPosition>(clouds, new Vector3(0f, 1200f, 0f), Vector3.zero, map, "FinishCloudTween", "FinishClose");
 		GameObject help = Node("Help", root, 0f, 0f, false);
 		Label("Label", help, "LOC_MAPHELP");
 		Label("Close", help, "LOC_CLOSE", 0f, -200f);
 		Label("Close", root, "LOC_CLOSE", 0f, -500f);
 		Set(map, "mMapObject", areas);
-		Set(map, "mWanNyanSprite", Sprite2("WanNyan", root).gameObject);
+		Set(map, "mWanNyanSprite", SpriteWidget("WanNyan", root).gameObject);
 		Set(map, "mPurpleCloudGroup", clouds);
-		Set(map, "mHelpButton", Sprite2("HelpButton", root, 250f, 500f).gameObject);
+		Set(map, "mHelpButton", SpriteWidget("HelpButton", root, 250f, 500f).gameObject);
 		Set(map, "mHelpGroup", help);
 		Set(map, "mToursLabel", Value("Tours", root, "LOC_TOURS", -250f));
 		Set(map, "mVisitedLabel", Value("Visited", root, "LOC_AREASVISITED", -300f));
@@ -357,7 +357,7 @@ public static class Levels
 			hearts[i] = Add<UIGrid>(Node(i == 0 ? "Hearts" : "HeartsBottom", topBar, -250f, -60f * i), "cellWidth", 50f);
 			for (int j = 0; j < (i == 0 ? 4 : 6); j++)
 			{
-				Sprite2("Heart" + j, hearts[i].gameObject, j * 50f);
+				SpriteWidget("Heart" + j, hearts[i].gameObject, j * 50f);
 			}
 		}
 		GameObject chainGauge = Node("ChainGauge", topBar, 0f, -120f);
@@ -367,7 +367,7 @@ public static class Levels
 		Tweens<TweenPosition>(combo, new Vector3(0f, 200f, 0f), new Vector3(-600f, 200f, 0f), game, null, null);
 		Set(combo.GetComponents<TweenPosition>()[0], "from", new Vector3(600f, 200f, 0f));
 		Label("Title", combo, "LOC_CHAIN", 0f, 50f);
-		GameObject damage = Sprite2("DamageEffect", root).gameObject;
+		GameObject damage = SpriteWidget("DamageEffect", root).gameObject;
 		Add<TweenAlpha>(damage, "from", 1f, "to", 0f, "duration", 0.5f).enabled = false;
 		Add<TweenAlpha>(damage, "from", 0.5f, "to", 0f, "duration", 0.5f).enabled = false;
 
@@ -383,7 +383,7 @@ public static class Levels
 		Label("No", quit, "LOC_NO", 150f);
 
 		GameObject transition = Node("GameOverTransition", root, 0f, 0f, false);
-		GameObject transitionSprite = Sprite2("GameOverTransition", Node("GameOverTransitionRoot", transition)).gameObject;
+		GameObject transitionSprite = SpriteWidget("GameOverTransition", Node("GameOverTransitionRoot", transition)).gameObject;
 		Add<TweenPosition>(transitionSprite, "from", new Vector3(-640f, 0f, 0f), "duration", 0.5f);
 		Add<TweenPosition>(transitionSprite, "from", new Vector3(640f, 0f, 0f), "duration", 0.5f);
 
@@ -402,23 +402,23 @@ public static class Levels
 		GameObject tutorial = Node("Tutorial", root, 0f, 0f, false);
 		Label("Label", tutorial, "LOC_INGAMETUTORIAL", 0f, 300f);
 		Label("Close", tutorial, "LOC_CLOSE", 0f, -400f);
-		GameObject hand = Sprite2("Hand", tutorial).gameObject;
+		GameObject hand = SpriteWidget("Hand", tutorial).gameObject;
 		Tweens<TweenPosition>(hand, new Vector3(300f, 100f, 0f), new Vector3(-200f, 100f, 0f), null, null, null);
-		Add<TutorialController>(tutorial, "mWanLine", Sprite2("WanLine", tutorial, 0f, 100f).gameObject, "mNyanLine", Sprite2("NyanLine", tutorial, 0f, -100f).gameObject, "mTutorialHand", hand);
+		Add<TutorialController>(tutorial, "mWanLine", SpriteWidget("WanLine", tutorial, 0f, 100f).gameObject, "mNyanLine", SpriteWidget("NyanLine", tutorial, 0f, -100f).gameObject, "mTutorialHand", hand);
 		foreach (string line in new string[] { "WanLine", "NyanLine" })
 		{
 			Add<TweenFill>(tutorial.transform.Find(line).gameObject, "from", 0f).enabled = false;
 		}
 		hand.GetComponents<TweenPosition>()[0].onFinished.Add(new EventDelegate(tutorial.GetComponent<TutorialController>(), "PlayNyanLine"));
 
-		GameObject showItem = Engine.BuildAsset(() => Sprite2("ItemIcon", Node("ShowItem", null)).transform.parent.gameObject);
+		GameObject showItem = Engine.BuildAsset(() => SpriteWidget("ItemIcon", Node("ShowItem", null)).transform.parent.gameObject);
 		GameObject showLife = Engine.BuildAsset(() =>
 		{
 			GameObject life = Node("ShowLife", null);
-			Sprite2("ItemIcon", life);
+			SpriteWidget("ItemIcon", life);
 			for (int i = 1; i < 4; i++)
 			{
-				Sprite2("LifeFlame" + i, life, i * 40f);
+				SpriteWidget("LifeFlame" + i, life, i * 40f);
 			}
 			return life;
 		});
@@ -450,11 +450,11 @@ public static class Levels
 		Set(game, "mGameOverGroup", gameOver);
 		Set(game, "mItemPrefab", Engine.BuildAsset(() =>
 		{
-			GameObject newItem = Sprite2("Item", null).gameObject;
+			GameObject newItem = SpriteWidget("Item", null).gameObject;
 			Add<BoxCollider>(newItem);
-			Sprite2("ItemBG", newItem);
-			Add<Item>(newItem, "mCountLabel", Label("Count", newItem, null, 30f, -30f), "mWanTab", Sprite2("WanTab", newItem, 0f, 40f, false).gameObject,
-				"mNyanTab", Sprite2("NyanTab", newItem, 0f, 40f, false).gameObject);
+			SpriteWidget("ItemBG", newItem);
+			Add<Item>(newItem, "mCountLabel", Label("Count", newItem, null, 30f, -30f), "mWanTab", SpriteWidget("WanTab", newItem, 0f, 40f, false).gameObject,
+				"mNyanTab", SpriteWidget("NyanTab", newItem, 0f, 40f, false).gameObject);
 			return newItem;
 		}));
 		Set(game, "mInventoryContainer", Add<UIGrid>(inventory, "cellWidth", 120f).gameObject);
@@ -473,6 +473,6 @@ public static class Levels
 			Label("Label", comboText, null);
 			return comboText;
 		}));
-		Set(game, "mGameOverCurtain", Sprite2("Curtain", gameOver, 0f, 0f));
+		Set(game, "mGameOverCurtain", SpriteWidget("Curtain", gameOver, 0f, 0f));
 	}
 }
