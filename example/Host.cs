@@ -155,27 +155,13 @@ public class Host
 		}
 		foreach (MonoBehaviour behaviour in inTarget.GetComponents<MonoBehaviour>())
 		{
-			MethodInfo method = behaviour.GetType().GetMethod(inMethod, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (method == null)
+			MethodInfo method = Engine.FindMethod(behaviour.GetType(), inMethod);
+			if (method != null)
 			{
-				continue;
+				Type type = method.GetParameters().Length == 1 ? method.GetParameters()[0].ParameterType : typeof(GameObject);
+				Engine.Call(behaviour, inMethod, type == typeof(GameObject) ? inArgument : inArgument.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType));
+				return;
 			}
-			object[] arguments = null;
-			if (method.GetParameters().Length == 1)
-			{
-				Type type = method.GetParameters()[0].ParameterType;
-				arguments = new object[] { type == typeof(GameObject) ? inArgument : inArgument.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType) };
-			}
-			try
-			{
-				method.Invoke(behaviour, arguments);
-			}
-			catch (TargetInvocationException e)
-			{
-				Engine.errors++;
-				Console.WriteLine("[error] " + e.InnerException);
-			}
-			return;
 		}
 		Console.WriteLine("  no " + inMethod + " there");
 	}

@@ -141,7 +141,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal static MethodInfo FindMethod(Type inType, string inName)
+		public static MethodInfo FindMethod(Type inType, string inName)
 		{
 			string key = inType.FullName + ":" + inName;
 			MethodInfo found;
@@ -164,7 +164,7 @@ namespace UnityEngine
 		}
 
 		// Calls a method by name as the engine does; an exception is printed and play goes on.
-		internal static bool Call(MonoBehaviour inTarget, string inName, object inValue)
+		public static bool Call(MonoBehaviour inTarget, string inName, object inValue)
 		{
 			MethodInfo method = FindMethod(inTarget.GetType(), inName);
 			if (method == null)

@@ -97,8 +97,8 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
-		internal static HashSet<string> mTouching = new HashSet<string>();
-		static HashSet<string> mIgnored = new HashSet<string>();
+		internal static HashSet<(Collider2D, Collider2D)> mTouching = new HashSet<(Collider2D, Collider2D)>();
+		static HashSet<(Collider2D, Collider2D)> mIgnored = new HashSet<(Collider2D, Collider2D)>();
 
 		static List<Collider2D> Colliders(List<GameObject> inObjects)
 		{
@@ -113,11 +113,6 @@ namespace UnityEngine
 			return found;
 		}
 
-		static string Key(Collider2D inA, Collider2D inB)
-		{
-			return inA.GetHashCode() + ":" + inB.GetHashCode();
-		}
-
 		public static RaycastHit2D Raycast(Vector2 inOrigin, Vector2 inDirection)
 		{
 			RaycastHit2D hit = new RaycastHit2D();
@@ -127,22 +122,22 @@ namespace UnityEngine
 
 		public static void IgnoreCollision(Collider2D inA, Collider2D inB)
 		{
-			mIgnored.Add(Key(inA, inB));
-			mIgnored.Add(Key(inB, inA));
+			mIgnored.Add((inA, inB));
+			mIgnored.Add((inB, inA));
 		}
 
 		// Each frame: a trigger that starts to overlap another collider tells both objects.
 		internal static void CheckTriggers(List<GameObject> inObjects)
 		{
 			List<Collider2D> colliders = Colliders(inObjects);
-			HashSet<string> touching = new HashSet<string>();
+			HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < colliders.Count; i++)
 			{
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider2D a = colliders[i];
 					Collider2D b = colliders[j];
-					string key = Key(a, b);
+					(Collider2D, Collider2D) key = (a, b);
 					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && !mIgnored.Contains(key)
 						&& a.Overlaps(b.transform.position, b.halfSize, b is CircleCollider2D))
 					{
