@@ -41,11 +41,7 @@ public static class Levels
 			WorldSprite("Part" + i, background, (i - 1) * 10f, 0f, 10f, 16f);
 		}
 		GameObject transition = inbTransition ? WorldSprite("TransitionSprite", scenery, 0f, 0f, 2f, 16f, false).gameObject : null;
-		GameObject[] propPrefabs = new GameObject[2];
-		for (int i = 0; i < propPrefabs.Length; i++)
-		{
-			propPrefabs[i] = Engine.BuildAsset(() => WorldSprite("Prop", null, 0f, -4f, 1f, 2f).gameObject);
-		}
+		GameObject[] propPrefabs = { Engine.BuildAsset(() => WorldSprite("Prop", null, 0f, -4f, 1f, 2f).gameObject) };
 		Add<BackgroundController>(background, "mRandomPropGroup", props, "mRandomPropPrefab", propPrefabs, "mTransitionSprite", transition,
 			"mCityVariantObjects", Looks("city"), "mShrineVariantObjects", Looks("shrine"),
 			"mOutlandVariantObjects", Looks("outland"), "mBambooVariantObjects", Looks("bamboo"));

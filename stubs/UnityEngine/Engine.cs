@@ -183,14 +183,12 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static bool Send(GameObject inObject, string inName, object inValue)
+		internal static void Send(GameObject inObject, string inName, object inValue)
 		{
-			bool bReceived = false;
 			foreach (MonoBehaviour behaviour in inObject.GetComponents<MonoBehaviour>())
 			{
-				bReceived |= Call(behaviour, inName, inValue);
+				Call(behaviour, inName, inValue);
 			}
-			return bReceived;
 		}
 
 		static List<MonoBehaviour> LiveBehaviours(bool inbStarted)
@@ -236,7 +234,7 @@ namespace UnityEngine
 				}
 			}
 			CallAll("FixedUpdate");
-			Physics2D.CheckTriggers(mObjects);
+			Physics2D.CheckTriggers();
 			CallAll("Update");
 			for (Pending due = Due(mInvokes); due != null; due = Due(mInvokes))
 			{

@@ -100,10 +100,10 @@ namespace UnityEngine
 		internal static HashSet<(Collider2D, Collider2D)> mTouching = new HashSet<(Collider2D, Collider2D)>();
 		static HashSet<(Collider2D, Collider2D)> mIgnored = new HashSet<(Collider2D, Collider2D)>();
 
-		static List<Collider2D> Colliders(List<GameObject> inObjects)
+		static List<Collider2D> Colliders()
 		{
 			List<Collider2D> found = new List<Collider2D>();
-			foreach (GameObject go in inObjects)
+			foreach (GameObject go in Engine.mObjects)
 			{
 				if (go.mBuilt && go.activeInHierarchy)
 				{
@@ -116,7 +116,7 @@ namespace UnityEngine
 		public static RaycastHit2D Raycast(Vector2 inOrigin, Vector2 inDirection)
 		{
 			RaycastHit2D hit = new RaycastHit2D();
-			hit.collider = Colliders(Engine.mObjects).Find(c => c.Overlaps(inOrigin, Vector2.zero, true));
+			hit.collider = Colliders().Find(c => c.Overlaps(inOrigin, Vector2.zero, true));
 			return hit;
 		}
 
@@ -127,9 +127,9 @@ namespace UnityEngine
 		}
 
 		// Each frame: a trigger that starts to overlap another collider tells both objects.
-		internal static void CheckTriggers(List<GameObject> inObjects)
+		internal static void CheckTriggers()
 		{
-			List<Collider2D> colliders = Colliders(inObjects);
+			List<Collider2D> colliders = Colliders();
 			HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < colliders.Count; i++)
 			{
