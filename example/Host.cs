@@ -8,16 +8,19 @@ using UnityEngine;
 
 public class Host
 {
+	const string kNotThere = "  not there, hidden or not tappable";
+
 	public Host()
 	{
 		Levels.Register();
 	}
 
-	// A fresh engine with the title loaded.
+	// A fresh engine with the title loaded and started, as it is before the first tap.
 	public void Start()
 	{
 		Engine.Reset();
 		Engine.LoadLevelNow("TitleScreen");
+		Engine.Frame();
 	}
 
 	// Runs one command; false once the program should end.
@@ -74,7 +77,13 @@ public class Host
 				GUI.click = null;
 				break;
 			case "slide":
-				UISlider slider = Find(inWords[1]).GetComponent<UISlider>();
+				GameObject sliderObject = Find(inWords[1]);
+				if (!Tappable(sliderObject))
+				{
+					Console.WriteLine(kNotThere);
+					break;
+				}
+				UISlider slider = sliderObject.GetComponent<UISlider>();
 				slider.value = Number(inWords[2]);
 				if (slider.onDragFinished != null)
 				{
@@ -86,6 +95,10 @@ public class Host
 				{
 					Show(go, "  ");
 				}
+				break;
+			case "screen":
+				Screen.width = int.Parse(inWords[1]);
+				Screen.height = int.Parse(inWords[2]);
 				break;
 			case "prefs":
 				foreach (KeyValuePair<string, object> pair in PlayerPrefs.all.OrderBy(p => p.Key))
@@ -150,7 +163,7 @@ public class Host
 	{
 		if (!Tappable(inTarget) || (inbHasArgument && !Tappable(inArgument)))
 		{
-			Console.WriteLine("  not there, hidden or not tappable");
+			Console.WriteLine(kNotThere);
 			return;
 		}
 		foreach (MonoBehaviour behaviour in inTarget.GetComponents<MonoBehaviour>())
@@ -191,6 +204,19 @@ public class Host
 			if (component is UISlider)
 			{
 				line += " value=" + ((UISlider)component).value.ToString(CultureInfo.InvariantCulture);
+			}
+			if (component is Camera)
+			{
+				Camera camera = (Camera)component;
+				line += " size=" + camera.orthographicSize.ToString("0.####", CultureInfo.InvariantCulture);
+				if (camera.rect != new Rect(0f, 0f, 1f, 1f))
+				{
+					line += " rect=" + camera.rect;
+				}
+			}
+			if (component is Light)
+			{
+				line += " light=" + ((Light)component).color + " intensity=" + ((Light)component).intensity.ToString("0.###", CultureInfo.InvariantCulture);
 			}
 		}
 		Console.WriteLine(line);

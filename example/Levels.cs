@@ -65,7 +65,6 @@ public static class Levels
 		UISlider sound = Add<UISlider>(Node("SoundSlider", options, 0f, 100f));
 		VolumeController volume = Add<VolumeController>(options, "mBGMSlider", music, "mSESlider", sound);
 		music.onChange.Add(new EventDelegate(volume, "OnChangedBGM"));
-		sound.onChange.Add(new EventDelegate(volume, "OnChangedSFX"));
 		Label("Label", music.gameObject, "LOC_MUSIC", -200f);
 		Label("Label", sound.gameObject, "LOC_SOUND", -200f);
 		Label("Language", options, "LOC_LANGUAGE", 0f, -100f);

@@ -14,9 +14,7 @@ public class LookTests : GameTest
 		{
 			for (int i = 0; i < mainSizes.Length; i++)
 			{
-				Screen.width = sizes[2 * i];
-				Screen.height = sizes[2 * i + 1];
-				Run("send TitleScreenRoot SkipAnimation", "send TitleScreenRoot PressedStart", "wait 1.5");
+				Run("screen " + sizes[2 * i] + " " + sizes[2 * i + 1], "send TitleScreenRoot SkipAnimation", "send TitleScreenRoot PressedStart", "wait 1.5");
 				Assert.Equal(mainSizes[i], Camera.main.orthographicSize);
 				Assert.Equal(uiSizes[i] * 1.13f, Get<Camera>("UI Root/UICamera").orthographicSize, 4);
 				Run("send ConfigurationRoot PressedBack", "wait 0.1");
@@ -28,12 +26,7 @@ public class LookTests : GameTest
 			Screen.height = 1136;
 		}
 		StartGame(true);
-		Camera viewport = Get<Camera>("UI Root/ViewportCamera");
-		Assert.Equal(0.0506f, viewport.rect.x, 3);
-		Assert.Equal(0.6899f, viewport.rect.y, 3);
-		Assert.Equal(0.8988f, viewport.rect.width, 3);
-		Assert.Equal(0.2532f, viewport.rect.height, 3);
-		Assert.Equal(viewport.rect.height, viewport.orthographicSize);
+		Assert.Contains("ViewportCamera (0, 0, 0) size=0.2532 rect=(0.051, 0.69, 0.899, 0.253)", Run("show UI Root/ViewportCamera"));
 		Assert.Equal(480f, Host.Find("InGameRoot/TopBar").transform.localPosition.y);
 	}
 

@@ -200,6 +200,7 @@ public class MainGameTests : GameTest
 		StartGame(true);
 		GameTimeController time = game.gameTimeController;
 		Assert.Equal(0.4f - (0.2f - 0.2f * time.mTimeModifier), time.GetComponent<Light>().intensity, 3);
+		string day = Run("show GameTimeController");
 		Run("wait 4.2");
 		Assert.Equal(1, game.score.numDays);
 		Assert.Equal(1, profile.highestDaysSurvived);
@@ -210,7 +211,8 @@ public class MainGameTests : GameTest
 		Assert.True(Host.Find("SunMoon/Sun").transform.localPosition.x < sunX);
 
 		time.mTimeModifier = 0.05f;
-		Run("wait 0.6");
+		string night = Run("wait 0.6", "show GameTimeController");
+		Assert.NotEqual(day.Substring(day.IndexOf("light=")), night.Substring(night.IndexOf("light=")));
 		Assert.NotEqual(Locale.City, time.locale);
 		Assert.True(game.spawnElite);
 		Assert.False(time.mbTimeDecreasing);

@@ -28,12 +28,14 @@ public class TitleScreenTests : GameTest
 	[Fact]
 	public void SkipAnimationShowsTheButtonsAtOnce()
 	{
-		string said = Run("wait 0.1", "send TitleScreenRoot SkipAnimation");
+		string said = Run("send TitleScreenRoot SkipAnimation");
 		Assert.True(Host.Find("TitleScreenRoot/Buttons").activeSelf);
 		Assert.False(Host.Find("TitleScreenRoot/SkipWindow").activeSelf);
 		Assert.Equal(300f, Host.Find("TitleScreenRoot/Logo").transform.localPosition.y);
 		Assert.Contains("[audio] music TitleTheme", said);
-		Assert.DoesNotContain("TitleTheme", Run("wait 2.1"));
+		said = Run("wait 2.1");
+		Assert.DoesNotContain("TitleTheme", said);
+		Assert.DoesNotContain("music stopped", said);
 	}
 
 	[Fact]
@@ -42,9 +44,13 @@ public class TitleScreenTests : GameTest
 		Run("send TitleScreenRoot SkipAnimation", "send TitleScreenRoot OpenOptions", "wait 0.1", "slide TitleScreenRoot/Options/MusicSlider 0.4");
 		Assert.Equal(0.4f, PlayerPrefs.GetFloat("MusicVolume"));
 		Assert.Equal(0.4f, AudioController.GetCategoryVolume("BGM"));
-		Assert.Contains("[audio] play slash", Run("slide TitleScreenRoot/Options/SoundSlider 0.7"));
+		string said = Run("slide TitleScreenRoot/Options/SoundSlider 0.7");
+		Assert.Equal(2, said.Split("[audio] play slash").Length);
 		Assert.Equal(0.7f, PlayerPrefs.GetFloat("SFXVolume"));
 		Assert.Equal(0.7f, AudioController.GetCategoryVolume("SFX"));
+		Run("send TitleScreenRoot CloseOptions", "wait 0.5");
+		Assert.Contains("not tappable", Run("slide TitleScreenRoot/Options/MusicSlider 0.2"));
+		Assert.Equal(0.4f, PlayerPrefs.GetFloat("MusicVolume"));
 
 		Restart();
 		Run("send TitleScreenRoot SkipAnimation", "send TitleScreenRoot OpenOptions", "wait 0.1");
