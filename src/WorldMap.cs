@@ -111,7 +111,7 @@ public class WorldMap : MonoBehaviour {
                     fromArea = mMapObject.transform.GetChild(i).gameObject;
                 }
 
-                if (i == (int)areasTo) {
+                if (i == Mathf.Min((int)areasTo, 44)) {
                     toArea = mMapObject.transform.GetChild(i).gameObject;
                 }
             }
@@ -154,8 +154,8 @@ public class WorldMap : MonoBehaviour {
             mToursLabel.text = toursFrom.ToString("F");
             mVisitedLabel.text = areasFrom.ToString("F");
             mTotalLabel.text = totalFrom.ToString("F");
-            float tmp = nextTo - totalPer * nextCheckFrom;
-            tmp %= totalPer;
+            float tmp = nextFrom - totalPer * nextCheckFrom;
+            tmp = (tmp % totalPer + totalPer) % totalPer;
             mNextLabel.text = tmp.ToString("F");
 
             // The stop test compares rounded totals because Lerp never arrives; the other counters

@@ -40,7 +40,9 @@ public class GameOverTests : GameTest
 		Run("send WorldMap CloseMap", "wait 1");
 		Assert.False(Host.Find("InGameRoot/GameOver").activeSelf);
 		Run("wait 3");
-		Assert.InRange(float.Parse(Text("WorldMap/Total/Value")), 660f + run - 0.2f, 660f + run);
+		float total = float.Parse(Text("WorldMap/Total/Value"));
+		Assert.InRange(total, 660f + run - 0.2f, 660f + run);
+		Assert.Equal(1600f / 12f - total % (1600f / 12f), float.Parse(Text("WorldMap/Next/Value")), 1);
 		Assert.StartsWith("5.0", Text("WorldMap/Visited/Value"));
 		CloseTheMap();
 		Assert.Null(Host.Find("WorldMap"));
@@ -60,6 +62,17 @@ public class GameOverTests : GameTest
 		Assert.Equal(0, game.score.points);
 		Assert.False(Host.Find("InGameRoot/GameOver").activeSelf);
 		Assert.Contains("not tappable", Run("send InGameRoot/GameOver ExitConfirmation"));
+	}
+
+	[Fact]
+	public void ARunPastTheLastAreaCountsUpAndClosesOntoTheGameOverScreen()
+	{
+		profile.kmTravelled = 5999f;
+		PlayToTheMap(4f);
+		Assert.Contains("COS_EDO", profile.unlockedCostumes);
+		CloseTheMap();
+		Assert.True(Host.Find("InGameRoot/GameOver").activeSelf);
+		Assert.Equal(game.score.points, profile.highScores[0].points);
 	}
 
 	[Fact]

@@ -261,6 +261,7 @@ namespace UnityEngine
 		public static float Abs(float inValue) { return Math.Abs(inValue); }
 		public static float Round(float inValue) { return (float)Math.Round(inValue); }
 		public static float Clamp01(float inValue) { return Math.Max(0f, Math.Min(1f, inValue)); }
+		public static int Min(int inA, int inB) { return Math.Min(inA, inB); }
 
 		public static float Lerp(float inFrom, float inTo, float inT)
 		{
