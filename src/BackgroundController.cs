@@ -129,7 +129,7 @@ public class BackgroundController : MonoBehaviour
 			speed.y * direction.y, 
 			0);
 		
-		movement *= Time.smoothDeltaTime;
+		movement *= Time.deltaTime;
 		transform.Translate(movement);
 		
 		// Randomly generate props

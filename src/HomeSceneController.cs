@@ -32,7 +32,7 @@ public class HomeSceneController : MonoBehaviour
 
         if (mPlayCounter > 0.0f)
         {
-            mPlayCounter -= Time.smoothDeltaTime;
+            mPlayCounter -= Time.deltaTime;
 
             if (mPlayCounter <= 0.0f)
             {

@@ -946,15 +946,15 @@ public class InGameController : MonoBehaviour {
         {
             return;
         }
-        mMovePointTime -= Time.smoothDeltaTime;
+        mMovePointTime -= Time.deltaTime;
 
         if(mMovePointTime <= 0.0f)
         {
             mMovePointTime = kMaxMovePoint;
             UpdatePoints(1);
         }
-        mElapsedTime += Time.smoothDeltaTime;
-        kmTravelled += Time.smoothDeltaTime / 4;
+        mElapsedTime += Time.deltaTime;
+        kmTravelled += Time.deltaTime / 4;
 
         if(mChainGaugeTime > 0.0f)
         {
@@ -997,14 +997,14 @@ public class InGameController : MonoBehaviour {
 
         for(int i = (mSpawnerList.Count - 1); i >= 0;--i)
         {
-            if(!mSpawnerList[i].Update(Time.smoothDeltaTime))
+            if(!mSpawnerList[i].Update(Time.deltaTime))
             {
                 score.encounteredSpawners++;
                 mSpawnerList.RemoveAt(i);
             }
         }
         mSpawnerList.TrimExcess();
-        mCreateEnemyDelay -= Time.smoothDeltaTime;
+        mCreateEnemyDelay -= Time.deltaTime;
         if(mCreateEnemyDelay <= 0.0f)
         {
             // Spawn drops

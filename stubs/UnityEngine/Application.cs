@@ -63,11 +63,6 @@ namespace UnityEngine
 		{
 			get { return 1f / 60f; }
 		}
-
-		public static float smoothDeltaTime
-		{
-			get { return deltaTime; }
-		}
 	}
 
 	public class TextAsset : Object
