@@ -44,12 +44,12 @@ public class Spawner
     {
         get
         {
-            return mCurrentSpawnDelayWait;
+            return mCurrentStartDelayWait;
         }
 
         set
         {
-            mCurrentSpawnDelayWait = value;
+            mCurrentStartDelayWait = value;
         }
     }
 
@@ -94,7 +94,7 @@ public class Spawner
 
     public bool Update(float inDeltaTime)
     {
-        mCurrentSpawnDelayWait -= inDeltaTime;
+        mCurrentStartDelayWait -= inDeltaTime;
 
         if (mCurrentStartDelayWait <= 0.0f)
         {

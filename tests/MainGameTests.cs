@@ -74,6 +74,24 @@ public class MainGameTests : GameTest
 	}
 
 	[Fact]
+	public void ASpawnerWaitsItsStartDelayThenBringsItsMonstersASpawnTimeApart()
+	{
+		StartGame(true);
+		Spawner spawner = new Spawner();
+		spawner.monsterID = "MON_CHOCHIN";
+		spawner.numMonstersToSpawn = 2;
+		spawner.monsterSpawnDelayBetweenSpawns = 1f;
+		spawner.currentStartDelayWait = 0.5f;
+		Assert.True(spawner.Update(0.3f));
+		Assert.Empty(Object.FindObjectsOfType<Enemy>());
+		Assert.True(spawner.Update(0.3f));
+		Assert.True(spawner.Update(0.6f));
+		Assert.Single(Object.FindObjectsOfType<Enemy>());
+		Assert.False(spawner.Update(0.5f));
+		Assert.Equal(2, Object.FindObjectsOfType<Enemy>().Length);
+	}
+
+	[Fact]
 	public void SlashedMonstersDieInTwoAndTwoInOneDashMakeACombo()
 	{
 		StartGame(true);
