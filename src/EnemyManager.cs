@@ -219,12 +219,12 @@ public class EnemyManager : MonoBehaviour {
 				
 				newArchetype.uid = values[0];
 				newArchetype.movementType = Enemy.GetMovementTypeForString(values[2]);
-				newArchetype.minimumSpeed = float.Parse(values[3]);
-				newArchetype.maximumSpeed = float.Parse(values[4]);
+				newArchetype.minimumSpeed = float.Parse(values[3], System.Globalization.CultureInfo.InvariantCulture);
+				newArchetype.maximumSpeed = float.Parse(values[4], System.Globalization.CultureInfo.InvariantCulture);
 				newArchetype.health = int.Parse(values[5]);
 				newArchetype.minSpawns = int.Parse(values[6]);
 				newArchetype.maxSpawns = int.Parse(values[7]);
-				newArchetype.spawnTime = float.Parse(values[8]);
+				newArchetype.spawnTime = float.Parse(values[8], System.Globalization.CultureInfo.InvariantCulture);
 				if (values[9].Contains("Night"))
 				{
 					newArchetype.isDay = false;

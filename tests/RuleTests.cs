@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +28,29 @@ public class RuleTests : GameTest
 				Assert.Equal(time > 0.3f, monster.isDay);
 			}
 		}
+	}
+
+	[Fact]
+	public void MonsterDataReadsTheSameWhereACommaMarksDecimals()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try
+		{
+			StartGame(true);
+			Place("MON_YUREI", 4f, 0f);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+		EnemyArchetype monster = EnemyManager.GetInstance().GetEnemyArchetypeForUID("MON_YUREI");
+		Assert.Equal(0.8f, monster.minimumSpeed);
+		Assert.Equal(1.3f, monster.maximumSpeed);
+		Assert.Equal(0.8f, monster.spawnTime);
 	}
 
 	[Fact]
