@@ -135,17 +135,22 @@ public class CostumeDetailController : MonoBehaviour {
 			mCostumeName.text = language.GetStringForKey ("LOC_LOCKED");
 			mCostumeDescription.text = language.GetStringForKey (inCostumeItem.mCostumeID + "_REQ");
 			mCostumeEffect.text = "?????";
-			mSelector.transform.parent.GetComponent<UISprite>().spriteName = "cos_box_A";
 
-			// Re-gray the last unlocked item.
-			if (manager.profile.unlockedCostumes.Contains(mSelector.transform.parent.GetComponent<CostumeItem>().mCostumeID))
+			// The selector may still be parked outside the grid.
+			if (mSelector.transform.parent.GetComponent<CostumeItem>() != null)
 			{
-				mSelector.transform.parent.GetComponent<UISprite>().color = Color.white;
-				mSelector.transform.parent.GetChild(0).GetComponent<UI2DSprite>().color = Color.gray;
-			}
-			else
-			{
-				mSelector.transform.parent.GetComponent<UISprite>().color = Color.gray;
+				mSelector.transform.parent.GetComponent<UISprite>().spriteName = "cos_box_A";
+
+				// Re-gray the last unlocked item.
+				if (manager.profile.unlockedCostumes.Contains(mSelector.transform.parent.GetComponent<CostumeItem>().mCostumeID))
+				{
+					mSelector.transform.parent.GetComponent<UISprite>().color = Color.white;
+					mSelector.transform.parent.GetChild(0).GetComponent<UI2DSprite>().color = Color.gray;
+				}
+				else
+				{
+					mSelector.transform.parent.GetComponent<UISprite>().color = Color.gray;
+				}
 			}
 		}
 		else

@@ -59,6 +59,12 @@ public class ConfigurationTests : GameTest
 		Run("send ConfigurationRoot HideCostumeDetail");
 		Assert.Equal("Ninja", Text("ConfigurationRoot/MovementFrame/Costume/WanName"));
 		Assert.Equal("Normal", Text("ConfigurationRoot/MovementFrame/Costume/NyanName"));
+
+		// A saved costume the list lacks leaves the selector outside the grid.
+		profile.wanCostume = "COS_GONE";
+		Run("send ConfigurationRoot ShowCostumeDetail ConfigurationRoot/MovementFrame/Costume/WanChangeButton");
+		Run("send ConfigurationRoot/CostumeDetail SelectCostume " + kGrid + "3");
+		Assert.Equal("Locked", Text(kDetail + "Name"));
 	}
 
 	[Fact]
