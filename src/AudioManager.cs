@@ -117,7 +117,7 @@ public class AudioManager : MonoBehaviour {
 		if (mMasterBGMVolume > 0.0f)
 		{
 			AudioController.MuteSound(false);
-			AudioController.SetCategoryVolume("SFX", mMasterBGMVolume);
+			AudioController.SetCategoryVolume("BGM", mMasterBGMVolume);
 		}
 		else
 		{
