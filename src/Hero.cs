@@ -531,6 +531,7 @@ public class Hero : MonoBehaviour {
         {
             case AttackType.Line:
             case AttackType.LargeLine:
+            default:
                 returnValue = new Vector3[2];
                 returnValue[0] = transform.position;
                 returnValue[1] = new Vector3(mNextPosition.x, mNextPosition.y, 0.0f);
