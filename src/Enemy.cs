@@ -314,7 +314,7 @@ public class Enemy : MonoBehaviour
 			GetComponent<Rigidbody2D>().fixedAngle = true;
 			GetComponent<Rigidbody2D>().inertia = 0f;
 			GetComponent<Rigidbody2D>().isKinematic = true;
-			GetComponent<Rigidbody2D>().isKinematic = false; ;
+			GetComponent<Rigidbody2D>().isKinematic = false;
 		}
 
 
@@ -325,13 +325,13 @@ public class Enemy : MonoBehaviour
 			for (int i = 0; i < mSlashedPositions.Count; i++)
 			{
 
-				Vector3 slash1Position = mSlashedPositions[i];
+				Vector3 slashPosition = mSlashedPositions[i];
 				
 				Vector3 flyPosition = transform.position;
-				flyPosition.x = flyPosition.x + (flyPosition.x - slash1Position.x);
-				flyPosition.y = flyPosition.y + (flyPosition.y - slash1Position.y);
+				flyPosition.x = flyPosition.x + (flyPosition.x - slashPosition.x);
+				flyPosition.y = flyPosition.y + (flyPosition.y - slashPosition.y);
 				
-				Vector2 randomFlyVector = (Vector2)(slash1Position - flyPosition);
+				Vector2 randomFlyVector = slashPosition - flyPosition;
 				randomFlyVector.Normalize();
 				
 				if (m_SlicedSpriteInfo.Count > 0)
@@ -342,14 +342,14 @@ public class Enemy : MonoBehaviour
 						
 						for (int childCounter = 0; childCounter < m_SlicedSpriteInfo[counter].ChildObjects.Count; childCounter++)
 						{
-							SpriteSlicer2D.SliceSprite(slash1Position, flyPosition, m_SlicedSpriteInfo[counter].ChildObjects[childCounter].gameObject, true, ref m_SlicedSpriteInfo);
+							SpriteSlicer2D.SliceSprite(slashPosition, flyPosition, m_SlicedSpriteInfo[counter].ChildObjects[childCounter].gameObject, true, ref m_SlicedSpriteInfo);
 							
 						}
 					}
 				}
 				else 
 				{
-					SpriteSlicer2D.SliceSprite(slash1Position, flyPosition, gameObject, true, ref m_SlicedSpriteInfo);
+					SpriteSlicer2D.SliceSprite(slashPosition, flyPosition, gameObject, true, ref m_SlicedSpriteInfo);
 					
 				}
 				
