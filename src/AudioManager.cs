@@ -109,8 +109,8 @@ public class AudioManager : MonoBehaviour {
 	
 	public void ApplyMasterBGMVolume()
 	{
-		AudioSource sfx = GetComponent<AudioSource>();
-		sfx.volume = mMasterBGMVolume;
+		AudioSource bgm = GetComponent<AudioSource>();
+		bgm.volume = mMasterBGMVolume;
 		
 		mCurrentMasterBGMVolume = mMasterBGMVolume;
 		
@@ -157,7 +157,7 @@ public class AudioManager : MonoBehaviour {
 	public void PlaySE(string inSFXFilename, Vector3 inPosition, bool inbOverrideVolume = false)
 	{	
 		GameObject go = new GameObject("One shot audio");
-		AudioSource sfx = go.AddComponent<AudioSource>() as AudioSource;
+		AudioSource sfx = go.AddComponent<AudioSource>();
 		go.transform.position = inPosition;
 		sfx.clip = GetClip(inSFXFilename);
 		if (inbOverrideVolume)
