@@ -174,9 +174,7 @@ public class BackgroundController : MonoBehaviour
 			if (firstChildPart.position.x < Camera.main.transform.position.x
 				&& ((!firstChildPart.transform.renderer.IsVisibleFrom(Camera.main))))
 			{
-				Locale currentLocale = Locale.City;
-			
-				currentLocale = gameTimeController.locale;
+				Locale currentLocale = gameTimeController.locale;
 				
 				if (currentLocale == Locale.City)
 				{
@@ -195,14 +193,14 @@ public class BackgroundController : MonoBehaviour
 					firstChildPart.GetComponent<SpriteRenderer>().sprite = mBambooVariantObjects[Random.Range(0, mBambooVariantObjects.Length)];
 				}
 				
-				Transform firstChildPartClone = mChildParts.LastOrDefault().transform;
-				Vector3 firstChildPartClonePos = firstChildPartClone.transform.position;
-				Vector3 size = firstChildPartClone.renderer.bounds.max - firstChildPartClone.renderer.bounds.min;
+				Transform lastChildPart = mChildParts.LastOrDefault().transform;
+				Vector3 lastChildPartPos = lastChildPart.transform.position;
+				Vector3 size = lastChildPart.renderer.bounds.max - lastChildPart.renderer.bounds.min;
 				Vector3 childPartSize = firstChildPart.renderer.bounds.max - firstChildPart.renderer.bounds.min;
 				size = size / 2.0f + childPartSize / 2.0f;
 				
 				Vector3 pos = new Vector3(
-					firstChildPartClonePos.x + size.x,
+					lastChildPartPos.x + size.x,
 					firstChildPart.position.y, firstChildPart.position.z);
 	
 				firstChildPart.position = pos;
