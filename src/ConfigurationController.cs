@@ -120,17 +120,17 @@ public class ConfigurationController : MonoBehaviour {
 
 	private Sprite GetSpriteForCostume(bool inbWan)
 	{
-		string nPrefix = string.Empty;
+		string prefix = string.Empty;
 		if (inbWan)
 		{
-			nPrefix = "WAN_" + ProfileManager.GetInstance ().profile.wanCostume;
+			prefix = "WAN_" + ProfileManager.GetInstance ().profile.wanCostume;
 		}
 		else
 		{
-			nPrefix = "NYAN_" + ProfileManager.GetInstance ().profile.nyanCostume;
+			prefix = "NYAN_" + ProfileManager.GetInstance ().profile.nyanCostume;
 		}
 		
-		mSpriteHolder.GetComponent<Animator> ().runtimeAnimatorController = Resources.Load (nPrefix) as RuntimeAnimatorController;
+		mSpriteHolder.GetComponent<Animator> ().runtimeAnimatorController = Resources.Load (prefix) as RuntimeAnimatorController;
 		mSpriteHolder.GetComponent<Animator> ().speed = 0.0f;
 		mSpriteHolder.GetComponent<Animator> ().Play ("Wait");
 		mSpriteHolder.GetComponent<Animator> ().Update (0.0f);

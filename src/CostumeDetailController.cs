@@ -107,16 +107,16 @@ public class CostumeDetailController : MonoBehaviour {
 	// Get a single costume sprite.
 	private Sprite GetSpriteForCostume(string inName)
 	{
-		string nPrefix = string.Empty;
+		string prefix = string.Empty;
 		if (mbIsWan)
 		{
-			nPrefix = "WAN_" + inName;
+			prefix = "WAN_" + inName;
 		}
 		else
 		{
-			nPrefix = "NYAN_" + inName;
+			prefix = "NYAN_" + inName;
 		}
-		mSpriteHolder.GetComponent<Animator> ().runtimeAnimatorController = Resources.Load (nPrefix) as RuntimeAnimatorController;
+		mSpriteHolder.GetComponent<Animator> ().runtimeAnimatorController = Resources.Load (prefix) as RuntimeAnimatorController;
 		mSpriteHolder.GetComponent<Animator> ().speed = 0.0f;
 		mSpriteHolder.GetComponent<Animator> ().Play ("Wait");
 		mSpriteHolder.GetComponent<Animator> ().Update (0.0f);
