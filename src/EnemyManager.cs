@@ -230,9 +230,7 @@ public class EnemyManager : MonoBehaviour {
 					newArchetype.isDay = false;
 				}
 
-				string v10 = values[10].Trim();
-				Locale theLocale = InGameController.GetLocaleForString(v10);
-				newArchetype.locale = theLocale;
+				newArchetype.locale = InGameController.GetLocaleForString(values[10].Trim());
 
 				mEnemyArchetypes.Add (newArchetype);
 			}
