@@ -25,7 +25,7 @@ public class InGameController : MonoBehaviour {
 
             if (instance == null)
             {
-                GameObject container = new GameObject("LocalizationManager");
+                GameObject container = new GameObject("InGameController");
                 instance = container.AddComponent<InGameController>();
             }
         }
@@ -533,8 +533,8 @@ public class InGameController : MonoBehaviour {
     void Start () {
         if (GameObject.Find("AudioController") == null)
         {
-            var go1 = Instantiate(Resources.Load("AudioController")) as GameObject;
-            go1.name = "AudioController";
+            var go = Instantiate(Resources.Load("AudioController")) as GameObject;
+            go.name = "AudioController";
             AudioManager.GetInstance().SetVolumeFromPlayerPrefs();
         }
 
@@ -1016,9 +1016,7 @@ public class InGameController : MonoBehaviour {
 
             // Create new spawners
             Spawner newSpawner = new Spawner();
-            EnemyArchetype newArchetype = null;
-
-            newArchetype = EnemyManager.GetInstance().GetRandomCurrentMonster();
+            EnemyArchetype newArchetype = EnemyManager.GetInstance().GetRandomCurrentMonster();
             newSpawner.monsterID = newArchetype.uid;
             newSpawner.numMonstersToSpawn = Random.Range(newArchetype.minSpawns, newArchetype.maxSpawns + 1);
             newSpawner.monsterSpawnDelayBetweenSpawns = newArchetype.spawnTime;
@@ -1039,10 +1037,10 @@ public class InGameController : MonoBehaviour {
             }
 
             float fTimeModifier = 1.0f + (mElapsedTime / kSpeedModifierTime);
-            float fMinimumSpeed = Random.Range(newArchetype.minimumSpeed, newArchetype.maximumSpeed) * fTimeModifier;
-            fMinimumSpeed *= kSpeedMultiplier;
-            newSpawner.speed = fMinimumSpeed;
-            newSpawner.startingPosition = new Vector3((5.0f), Random.Range(-4.0f, 4.0f), 0.0f);
+            float fSpeed = Random.Range(newArchetype.minimumSpeed, newArchetype.maximumSpeed) * fTimeModifier;
+            fSpeed *= kSpeedMultiplier;
+            newSpawner.speed = fSpeed;
+            newSpawner.startingPosition = new Vector3(5.0f, Random.Range(-4.0f, 4.0f), 0.0f);
 
             mSpawnerList.Add(newSpawner);
            
