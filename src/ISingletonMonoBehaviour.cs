@@ -1,9 +1,7 @@
-using System;
-
 /// <summary>
 /// Internal, so only types in the same assembly can implement it.
 /// </summary>
 internal interface ISingletonMonoBehaviour
 {
-	global::System.Boolean isSingletonObject { get; }
+	bool isSingletonObject { get; }
 }

@@ -14,8 +14,8 @@ public class LocalizationManager : MonoBehaviour {
 			instance = FindObjectOfType( typeof(LocalizationManager) ) as LocalizationManager;
 			if (instance == null)
 			{
-				GameObject lMenuControllerGO = new GameObject("LocalizationManager");
-				instance = lMenuControllerGO.AddComponent<LocalizationManager>();
+				GameObject lLocalizationManagerGO = new GameObject("LocalizationManager");
+				instance = lLocalizationManagerGO.AddComponent<LocalizationManager>();
 					
 				instance.ReloadLocalizationSettings();
 				UIRoot.Broadcast("OnLocalize", instance);

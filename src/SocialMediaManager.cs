@@ -12,8 +12,8 @@ public class SocialMediaManager : MonoBehaviour {
 			instance = FindObjectOfType( typeof(SocialMediaManager) ) as SocialMediaManager;
 			if (instance == null)
 			{
-				GameObject lMenuControllerGO = new GameObject("SocialMediaManager");
-				instance = lMenuControllerGO.AddComponent<SocialMediaManager>();
+				GameObject lSocialMediaManagerGO = new GameObject("SocialMediaManager");
+				instance = lSocialMediaManagerGO.AddComponent<SocialMediaManager>();
 				instance.gameObject.AddComponent<SocialMediaManager>();
 				DontDestroyOnLoad(instance.gameObject);
 			}
@@ -26,14 +26,14 @@ public class SocialMediaManager : MonoBehaviour {
 		string lTweetString = null;
 		LocalizationManager lLocalizationManager = LocalizationManager.GetInstance();
 		int i = 0;
-		List<string> lTWITTERSTRINGS = new List<string>();
+		List<string> lTwitterStrings = new List<string>();
 		while(lLocalizationManager.HasKey("TWITTERSCORE_" + i))
 		{
-			lTWITTERSTRINGS.Add(lLocalizationManager.GetStringForKey("TWITTERSCORE_" + i));
+			lTwitterStrings.Add(lLocalizationManager.GetStringForKey("TWITTERSCORE_" + i));
 			i++;
 		}
-		string lJpScoreString = lTWITTERSTRINGS[(UnityEngine.Random.Range(0, lTWITTERSTRINGS.Count))];
-		lTweetString = string.Format(lJpScoreString, InGameController.GetInstance().score.points.ToString());
+		string lScoreString = lTwitterStrings[UnityEngine.Random.Range(0, lTwitterStrings.Count)];
+		lTweetString = string.Format(lScoreString, InGameController.GetInstance().score.points.ToString());
 
 		lTweetString += " game.example/android ";
 		string lTwitterUrl = "http://twitter.com/share?text=";
