@@ -7,7 +7,7 @@ public class OnDeviceDebugItem : MonoBehaviour {
 		BLACK_CURTAIN	= 0x01,
 		CLOSE_BUTTON	= 0x02,
 	};
-	protected eFLAG mFlag = (eFLAG)(0x01 | 0x02);
+	protected eFLAG mFlag = eFLAG.BLACK_CURTAIN | eFLAG.CLOSE_BUTTON;
 	
 	private Vector2 mCloseSize = new Vector2 (120, 44 + 44);
 	private float mCloseOuterSpace = 44;
@@ -39,7 +39,7 @@ public class OnDeviceDebugItem : MonoBehaviour {
 	
 	void Start () {
 		
-		if (mBuildName == null && mBuildName == null) {
+		if (mBuildName == null) {
 			mBuildName = "unknown";
 		}
 		mBuildName = "Build "+mBuildName;

@@ -62,23 +62,23 @@ public class OnDeviceDebugItem_Menu : OnDeviceDebugItem {
 		if (GUILayout.Button ("Unlock"))
 		{
 			// Unlock all costumes and seen enemies.
-			ProfileManager profile = ProfileManager.GetInstance();
-			for (int i = 0; i < profile.costumes.Count; i++)
+			ProfileManager profileManager = ProfileManager.GetInstance();
+			for (int i = 0; i < profileManager.costumes.Count; i++)
 			{
-				if (!profile.profile.unlockedCostumes.Contains(profile.costumes[i].UID))
+				if (!profileManager.profile.unlockedCostumes.Contains(profileManager.costumes[i].UID))
 				{
-					profile.profile.unlockedCostumes.Add(profile.costumes[i].UID);
+					profileManager.profile.unlockedCostumes.Add(profileManager.costumes[i].UID);
 				}
 			}
 			EnemyManager enemyManager = EnemyManager.GetInstance();
 			for (int i = 0; i < enemyManager.NumEnemyArchetypes(); i++)
 			{
-				if (!profile.profile.seenEnemies.Contains(enemyManager.GetEnemyArchetypeForIndex(i).uid))
+				if (!profileManager.profile.seenEnemies.Contains(enemyManager.GetEnemyArchetypeForIndex(i).uid))
 				{
-					profile.profile.seenEnemies.Add(enemyManager.GetEnemyArchetypeForIndex(i).uid);
+					profileManager.profile.seenEnemies.Add(enemyManager.GetEnemyArchetypeForIndex(i).uid);
 				}
 			}
-			profile.SaveProfile();
+			profileManager.SaveProfile();
 		}
 	
 		GUILayout.EndVertical ();

@@ -8,12 +8,10 @@ using UnityEngine;
 		// Use this for initialization
 		void Start()
 		{
-			UIWidget lIWidget = GetComponent<UIWidget>();
+			UIWidget lWidget = GetComponent<UIWidget>();
 			
 			// Test label
-			UILabel lLabel = lIWidget as UILabel;
-			
-			string lVal = string.Empty;
+			UILabel lLabel = lWidget as UILabel;
 			
 			if (lLabel != null)
 			{

@@ -12,11 +12,8 @@ public class SunMoonController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		float lTimeModifier = 0.0f;
-		bool lbTimeDecreasing = false;
-
-		lTimeModifier = GameObject.Find("GameTimeController").GetComponent<GameTimeController>().mTimeModifier;
-		lbTimeDecreasing = GameObject.Find("GameTimeController").GetComponent<GameTimeController>().mbTimeDecreasing;
+		float lTimeModifier = GameObject.Find("GameTimeController").GetComponent<GameTimeController>().mTimeModifier;
+		bool lbTimeDecreasing = GameObject.Find("GameTimeController").GetComponent<GameTimeController>().mbTimeDecreasing;
 
 		// Start from -5
 		float lSunX = -5;
