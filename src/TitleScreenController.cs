@@ -51,12 +51,12 @@ public class TitleScreenController : MonoBehaviour
     
     void UpdateTime()
     {
-        GameTimeController g = GameObject.Find("GameTimeController").GetComponent<GameTimeController>();
+        GameTimeController gameTimeController = GameObject.Find("GameTimeController").GetComponent<GameTimeController>();
 
         // A modifier of 0 gives intensity 0.8, and 0.25 gives 0.6. This needs a GameObject named
         // "GameTimeController" in the scene.
-        mWanLight.intensity = (1.0f - g.mTimeModifier)*.8f;
-        mNyanLight.intensity = (1.0f - g.mTimeModifier)*.8f;
+        mWanLight.intensity = (1.0f - gameTimeController.mTimeModifier)*.8f;
+        mNyanLight.intensity = (1.0f - gameTimeController.mTimeModifier)*.8f;
     }
 
 

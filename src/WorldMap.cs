@@ -70,30 +70,30 @@ public class WorldMap : MonoBehaviour {
     }
 
     public void OpenMap() {
-        var profile = ProfileManager.GetInstance();
+        var profileManager = ProfileManager.GetInstance();
 
         if (mbInGame) {
             // kmChange is the distance just added, so totalFrom is the total before it.
-            var x = PlayerPrefs.GetFloat("kmChange");
-            var y = profile.profile.kmTravelled;
+            var kmChange = PlayerPrefs.GetFloat("kmChange");
+            var km = profileManager.profile.kmTravelled;
             // Distance per area ≈ 133.33. For example, 200 km gives 1.5 areas, 0.033 tours and
             // 66.67 to the next area.
             totalPer = 1600.0f / 12.0f;
-            var areaNumberTo = y / totalPer;
-            var tourNumberTo = y / kTotalPerTour;
-            var remain = totalPer - (y % totalPer);
-            totalTo = y;
-            totalFrom = (y - x);
+            var areaNumberTo = km / totalPer;
+            var tourNumberTo = km / kTotalPerTour;
+            var remain = totalPer - (km % totalPer);
+            totalTo = km;
+            totalFrom = (km - kmChange);
             toursTo = tourNumberTo;
             toursFrom = totalFrom / kTotalPerTour;
             areasTo = areaNumberTo;
             areasFrom = totalFrom / totalPer;
             // Areas crossed by the added distance; Update scales this back to km by multiplying
             // with totalPer.
-            nextCheck = (y - totalFrom) / totalPer;
+            nextCheck = (km - totalFrom) / totalPer;
             nextCheckFrom = 0.0f;
             nextFrom = totalPer - totalFrom % totalPer;
-            nextTo = totalPer - y % totalPer;
+            nextTo = totalPer - km % totalPer;
             mToursLabel.text = toursFrom.ToString("F");
             mVisitedLabel.text = areasFrom.ToString("F");
             mTotalLabel.text = totalFrom.ToString("F");
@@ -116,7 +116,7 @@ public class WorldMap : MonoBehaviour {
                 }
             }
         } else {
-            float km = profile.profile.kmTravelled;
+            float km = profileManager.profile.kmTravelled;
             totalPer = 1600.0f / 12.0f;
             var areaNumber = km / totalPer;
             var tourNumber = km / kTotalPerTour;
@@ -154,9 +154,9 @@ public class WorldMap : MonoBehaviour {
             mToursLabel.text = toursFrom.ToString("F");
             mVisitedLabel.text = areasFrom.ToString("F");
             mTotalLabel.text = totalFrom.ToString("F");
-            float tmp = nextFrom - totalPer * nextCheckFrom;
-            tmp = (tmp % totalPer + totalPer) % totalPer;
-            mNextLabel.text = tmp.ToString("F");
+            float remain = nextFrom - totalPer * nextCheckFrom;
+            remain = (remain % totalPer + totalPer) % totalPer;
+            mNextLabel.text = remain.ToString("F");
 
             // The stop test compares rounded totals because Lerp never arrives; the other counters
             // may end slightly short.
