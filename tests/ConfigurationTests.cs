@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 9 to 13: the configuration screen.
+// The configuration screen.
 public class ConfigurationTests : GameTest
 {
 	const string kDifficulty = "ConfigurationRoot/MovementFrame/Difficulty/";

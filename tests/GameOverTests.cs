@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 20 and 22: the game over and what is kept for the next start.
+// The game over and what is kept for the next start.
 public class GameOverTests : GameTest
 {
 	// Plays until the debug menu takes every heart, and returns the points until then.

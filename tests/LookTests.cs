@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 24 and 25: the screen fit and the moving scenery.
+// The screen fit and the moving scenery.
 public class LookTests : GameTest
 {
 	[Fact]

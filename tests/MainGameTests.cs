@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 14 to 19, 21 and 23: the main game.
+// The main game.
 public class MainGameTests : GameTest
 {
 	static int Active(string inGrid)

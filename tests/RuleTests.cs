@@ -2,7 +2,7 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-// The rules the main game's jobs rest on: monsters, costume abilities and the top ten.
+// The rules the main game rests on: monsters, costume abilities and the top ten.
 public class RuleTests : GameTest
 {
 	void Wear(string inWan, string inNyan)

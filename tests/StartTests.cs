@@ -2,7 +2,7 @@ using UnityEngine;
 
 using Xunit;
 
-// The build, the data files and the host: what every job rests on.
+// The build, the data files and the host: what the rest runs on.
 public class StartTests : GameTest
 {
 	[Fact]

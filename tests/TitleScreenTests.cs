@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 8: the title screen.
+// The title screen.
 public class TitleScreenTests : GameTest
 {
 	[Fact]
