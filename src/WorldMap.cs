@@ -40,7 +40,6 @@ public class WorldMap : MonoBehaviour {
     private float totalFrom = 0;
     private float totalTo = 0;
     private float nextFrom = 0;
-    private float nextTo = 0;
     private float nextCheckFrom = 0;
     private float nextCheck = 0;
     private GameObject fromArea, toArea;
@@ -93,7 +92,6 @@ public class WorldMap : MonoBehaviour {
             nextCheck = (km - totalFrom) / totalPer;
             nextCheckFrom = 0.0f;
             nextFrom = totalPer - totalFrom % totalPer;
-            nextTo = totalPer - km % totalPer;
             mToursLabel.text = toursFrom.ToString("F");
             mVisitedLabel.text = areasFrom.ToString("F");
             mTotalLabel.text = totalFrom.ToString("F");
